@@ -5,11 +5,12 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public static class Host
 {
-    public const string Commands = "commands: run N (frames of 1/60 s), drag N (pixels), tap, ring 0.75, ring 1, ring 1.5, pause, resume, vibration, sound, shop, globes, backgrounds, draw, video, item N, close";
+    public const string Commands = "commands: run N (frames of 1/60 s), drag N (pixels), tap, ring 0.75, ring 1, ring 1.5, pause, resume, vibration, sound, shop, globes, backgrounds, draw, video, item N, close, restart";
 
     /// <summary>Each button by command, with what it calls in the scene.</summary>
     static readonly Dictionary<string, (string name, Action click)> Buttons = new Dictionary<string, (string, Action)>
@@ -28,13 +29,16 @@ public static class Host
         ["draw"] = ("DrawButton", () => Scene.shop.LuckDraw()),
         ["video"] = ("VideoButton", () => Scene.shop.WatchVideo()),
         ["close"] = ("CloseButton", () => Scene.shop.CloseThis()),
+        // The scene loads at the end of the click's frame; what the screen shows comes after the next.
+        ["restart"] = ("RestartButton", () => { GameManager.Instance.Restart(); Engine.Frame(); }),
     };
 
-    static readonly string[] Panels = { "Title", "TapToStartButton", "SettingsButtons", "PauseButton", "PauseCanvas", "Shop", "Globes", "Backgrounds", "DrawButton", "VideoButton", "GameOver" };
+    static readonly string[] Panels = { "Title", "TapToStartButton", "SettingsButtons", "PauseButton", "PauseCanvas", "Shop", "Globes", "Backgrounds", "DrawButton", "VideoButton", "Perfect", "GameOver" };
 
     public static void Launch()
     {
         Engine.Reset();
+        SceneManager.scenes[0] = Scene.Build;
         Engine.Load(Scene.Build);
         Engine.Frame();
     }
@@ -90,7 +94,7 @@ public static class Host
     }
 
     /// <summary>The angle about the flight's axis at which the ball would stand at this point.</summary>
-    public static int Angle(Vector3 point) => (int)Math.Round((Math.Atan2(-point.x, point.y) * 180 / Math.PI + 360) % 360);
+    public static int Angle(Vector3 point) => (int)Math.Round(Math.Atan2(-point.x, point.y) * 180 / Math.PI + 360) % 360;
 
     public static string Screen()
     {

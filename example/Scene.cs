@@ -62,6 +62,8 @@ public static class Scene
         ball.transform.localPosition = new Vector3(0, Radius, 0);
         playerScript.rend = ball.AddComponent<Renderer>();
         ball.AddComponent<MeshFilter>();
+        ball.AddComponent<SphereCollider>().radius = 0.5f;
+        ball.AddComponent<Rigidbody>();
         playerScript.trailren = Add<TrailRenderer>("Trail", ball);
         playerScript.Perfect = Make("Perfect", ui, false);
         playerScript.Perfect.AddComponent<Perfect>();
@@ -116,6 +118,7 @@ public static class Scene
 
         manager.Player = player;
         manager.GameOverObject = Make("GameOver", ui, false);
+        Make("RestartButton", manager.GameOverObject);
         manager.background = Add<Image>("Background", null);
         manager.scoreText = score.AddComponent<Text>();
         manager.starsText = stars.AddComponent<Text>();
@@ -123,7 +126,11 @@ public static class Scene
         manager.gameOverSound = Add<AudioSource>("GameOverSound", manager.gameObject);
     }
 
-    /// <summary>A ring prefab: twelve segments, 30 degrees apart, in equal colour groups.</summary>
+    /// <summary>
+    /// A ring prefab: twelve segments, 30 degrees apart, in equal colour groups. With the ball's
+    /// collider, the ball touches the nearest segment about a unit ahead of a ring, before the ring
+    /// counts as passed, even at top speed.
+    /// </summary>
     static GameObject Ring(GameObject prefabs, int groups)
     {
         Hurdle hurdle = Add<Hurdle>("Ring of " + groups, prefabs);
@@ -137,6 +144,9 @@ public static class Scene
             segment.transform.localPosition = Quaternion.Euler(0, 0, part * 30) * new Vector3(0, Radius, 0);
             segment.AddComponent<Renderer>();
             segment.AddComponent<ColorSetter>();
+            SphereCollider collider = segment.AddComponent<SphereCollider>();
+            collider.radius = 0.6f;
+            collider.isTrigger = true;
             hurdle.typeofhurdles[hurdle.typeofhurdles.Count - 1].parts.Add(segment);
         }
         return hurdle.gameObject;

@@ -1,9 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Run state shared by the scripts: score, stars and settings flags, the chosen ball and background,
-/// and the sound.
+/// the sound, and the pass, the end and the restart of a run.
 /// </summary>
 public class GameManager : MonoBehaviour {
 
@@ -71,6 +72,55 @@ public class GameManager : MonoBehaviour {
     public void StartGame()
     {
         gameStarted = true;
+    }
+
+    /// <summary>
+    /// A ring passed in the ball's colour.
+    /// </summary>
+    public void Pass()
+    {
+        score++;
+        starScore++;
+
+        PlayerScript player = PlayerScript.Instance;
+        player.Perfect.SetActive(true);
+        player.Perfect.GetComponent<Perfect>().Invoke("DisableObject", 0.5f);
+        player.perfectParticle.gameObject.SetActive(true);
+        player.perfectParticle.Play();
+        player.Invoke("DisableperfectParticle", 0.5f);
+
+        HurdleManager.Instance.colorParticle.Play();
+        passSound.Play();
+    }
+
+    /// <summary>
+    /// A ring hit in another colour: the game-over panel shows, which stops the steering, and each
+    /// ring destroys itself.
+    /// </summary>
+    public void GameOver()
+    {
+        gameover = true;
+        gameStarted = false;
+        GameOverObject.SetActive(true);
+
+        HurdleManager.Instance.GameOverParticle.Play();
+        SimpleCameraShake.Instance.StartShake();
+        if (vibrationON)
+        {
+            Handheld.Vibrate();
+        }
+        gameOverSound.Play();
+
+        SetIntStarScore();
+        AdsController.instance.ShowInterstitial();
+    }
+
+    /// <summary>
+    /// The game-over panel's button: loads the scene again for a new run.
+    /// </summary>
+    public void Restart()
+    {
+        SceneManager.LoadScene(0);
     }
 
     public void SetIntStarScore()

@@ -165,6 +165,8 @@ namespace UnityEngine
         internal static List<(MonoBehaviour owner, IEnumerator routine)> routines = new List<(MonoBehaviour, IEnumerator)>();
         internal static List<(MonoBehaviour owner, string method, float time)> invokes = new List<(MonoBehaviour, string, float)>();
         internal static bool loading;
+        internal static int? nextScene;
+        static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         static float fixedTime;
         static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
@@ -175,6 +177,8 @@ namespace UnityEngine
             routines.Clear();
             invokes.Clear();
             doomed.Clear();
+            touching.Clear();
+            nextScene = null;
             Time.timeScale = 1;
             PlayerPrefs.prefs = null;
         }
@@ -201,7 +205,10 @@ namespace UnityEngine
                     if (!m.started && Runs(m)) { m.started = any = true; Call(m, "Start"); }
             }
             for (fixedTime += Time.deltaTime; fixedTime >= Time.fixedDeltaTime; fixedTime -= Time.fixedDeltaTime)
+            {
                 Each("FixedUpdate");
+                Physics();
+            }
             Each("Update");
             foreach (var r in routines.ToList())
                 if (!Runs(r.owner) || !r.routine.MoveNext()) routines.Remove(r);
@@ -214,6 +221,29 @@ namespace UnityEngine
                 else if (o is Component c) { c.destroyed = true; c.gameObject.components.Remove(c); }
             }
             doomed.Clear();
+            if (nextScene is int scene)
+            {
+                nextScene = null;
+                foreach (GameObject g in objects.Where(g => g.transform.parent == null && !g.kept).ToList()) Kill(g);
+                Load(SceneManagement.SceneManager.scenes[scene]);
+            }
+        }
+
+        /// <summary>A Rigidbody's sphere that starts to overlap another sends OnTriggerEnter to both objects.</summary>
+        static void Physics()
+        {
+            List<SphereCollider> spheres = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<SphereCollider>().ToList();
+            foreach (SphereCollider a in spheres.Where(s => s.GetComponent<Rigidbody>() != null))
+                foreach (SphereCollider b in spheres.Where(s => s.gameObject != a.gameObject))
+                {
+                    if ((a.transform.position - b.transform.position).magnitude >= a.radius + b.radius) touching.Remove((a, b));
+                    else if (touching.Add((a, b))) { Send(a.gameObject, b); Send(b.gameObject, a); }
+                }
+        }
+
+        static void Send(GameObject g, Collider other)
+        {
+            foreach (MonoBehaviour m in g.components.OfType<MonoBehaviour>().ToList()) Call(m, "OnTriggerEnter", other);
         }
 
         static List<MonoBehaviour> Live() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(m => m.awoken).ToList();
@@ -301,5 +331,17 @@ namespace UnityEngine
             CopyFields(value, made, map);
             return made;
         }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager
+    {
+        /// <summary>The builder of each scene by build index, registered by the host.</summary>
+        public static Dictionary<int, Action> scenes = new Dictionary<int, Action>();
+
+        /// <summary>At the end of the frame every root object not kept by DontDestroyOnLoad is destroyed, and the scene is built again.</summary>
+        public static void LoadScene(int sceneBuildIndex) => Engine.nextScene = sceneBuildIndex;
     }
 }

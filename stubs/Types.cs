@@ -152,6 +152,10 @@ namespace UnityEngine
         public GradientAlphaKey(float alpha, float time) { this.alpha = alpha; this.time = time; }
     }
 
+    public class Collider : Component { public bool isTrigger; }
+    public class SphereCollider : Collider { public float radius = 0.5f; }
+    public class Rigidbody : Component { }
+
     public class ParticleSystem : Component
     {
         public Color startColor;

@@ -145,4 +145,48 @@ public class GameTests
         Do("video");
         Assert.Equal(30, GameManager.starScore);
     }
+
+    [Fact]
+    public void RingPassedInTheBallsColour_ScoresAStar()
+    {
+        Do("tap");
+        FlyThroughFrontRing();
+        Assert.Equal(1, GameManager.score);
+        Assert.Equal(1, GameManager.starScore);
+        Assert.Equal("1", GameManager.Instance.scoreText.text);
+        Assert.False(GameManager.gameover);
+    }
+
+    [Fact]
+    public void RingHitInAnotherColour_EndsTheRun()
+    {
+        GameManager.starScore = 7;
+        var rings = Scene.hurdles.hurdlesGenerated.ToList();
+        Do("tap");
+        FlyThroughFrontRing(1);
+        Assert.True(GameManager.gameover);
+        Assert.False(GameManager.gameStarted);
+        Assert.True(GameManager.Instance.GameOverObject.activeSelf);
+        Assert.All(rings, ring => Assert.True(ring == null));
+        int angle = Host.Angle(Scene.ball.transform.position);
+        Do("drag 192");
+        Assert.Equal(angle, Host.Angle(Scene.ball.transform.position));
+
+        Host.Launch();
+        Assert.Equal(7, GameManager.starScore);
+    }
+
+    [Fact]
+    public void Restart_KeepsOneAudioObjectAndAdsController_AndANewRunStarts()
+    {
+        Do("tap");
+        FlyThroughFrontRing(1);
+        Do("restart");
+        Assert.Equal(1, Engine.objects.Count(g => g.name == "Audio"));
+        Assert.Equal(1, Engine.objects.Count(g => g.GetComponent<AdsController>() != null));
+        Assert.True(Music.isPlaying);
+        Do("tap");
+        FlyThroughFrontRing();
+        Assert.Equal(1, GameManager.score);
+    }
 }
