@@ -42,10 +42,9 @@ public class CanvasController : MonoBehaviour {
     float down_score_y;
     void OnEnable()
     {
-        // Both branches spawn scale 1, so the saved scale never changes the spawn.
         if (PlayerPrefs.HasKey(PREF_CHOOSEN_CIRCLE))
         {
-            float scale = 1;
+            float scale = float.Parse(PlayerPrefs.GetString(PREF_CHOOSEN_CIRCLE));
             SpawnTheRightRing(scale);
         }else
         {

@@ -62,6 +62,15 @@ public class GameTests
     }
 
     [Fact]
+    public void ChosenRingSize_IsSpawnedAtTheNextLaunch()
+    {
+        Do("ring 1.5");
+        Host.Launch();
+        Assert.Equal(1.5f, Scene.ringSpawnPoint.transform.Cast<Transform>().Last().localScale.x);
+        Assert.False(AdsController.bannerBottom);
+    }
+
+    [Fact]
     public void TapToStart_HidesTheMenuAndStartsTheRun()
     {
         Do("tap");
