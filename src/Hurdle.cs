@@ -71,7 +71,8 @@ public class Hurdle : MonoBehaviour {
 	/// </summary>
 	void RandomiseColor()
 	{
-		transform.rotation = Quaternion.Euler(0,0, Random.Range(0,360));
+		rotationspeed = Random.Range(0,360);
+		transform.rotation = Quaternion.Euler(0,0, rotationspeed);
 
 		for (int i = 0; i < typeofhurdles.Count; i++)  
 		{

@@ -91,6 +91,7 @@ public class PlayerScript : MonoBehaviour
  
 	void setTrailColor(Color32 col)
 	{
+		Destroy(trailren.material);
 		trailren.material = new Material(Shader.Find("Sprites/Default"));
  
 		float alpha = 0.5f;

@@ -51,7 +51,7 @@ public class SimpleCameraShake : MonoBehaviour
 			x *= shakeMagnitude * damper; 
 			y *= shakeMagnitude * damper; 
  
-			shakeCam.position = new Vector3(shakeCam.position.x + x, shakeCam.position.y + y, shakeCam.position.z); 
+			shakeCam.position = new Vector3(startPos.x + x, startPos.y + y, startPos.z); 
 			yield return null;
 		} 
 		// Returns to the position captured in Start, not where this shake began.

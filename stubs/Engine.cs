@@ -219,6 +219,7 @@ namespace UnityEngine
             {
                 if (o is GameObject g) Kill(g);
                 else if (o is Component c) { c.destroyed = true; c.gameObject.components.Remove(c); }
+                else o.destroyed = true;
             }
             doomed.Clear();
             if (nextScene is int scene)
@@ -314,11 +315,11 @@ namespace UnityEngine
                     f.SetValue(copy, Copy(f.GetValue(source), map));
         }
 
-        // References into the copied hierarchy point at the copies; lists, arrays and [Serializable]
-        // classes are copied; other objects and assets are shared.
+        // References into the copied hierarchy point at the copies; lists, arrays, materials (as each
+        // renderer's own) and [Serializable] classes are copied; other objects and assets are shared.
         static object Copy(object value, Dictionary<object, object> map)
         {
-            if (value is Object) return map.TryGetValue(value, out object copy) ? copy : value;
+            if (value is Object && !(value is Material)) return map.TryGetValue(value, out object copy) ? copy : value;
             if (value is IList list)
             {
                 IList copied = value is Array array ? (IList)array.Clone() : (IList)Activator.CreateInstance(value.GetType());

@@ -115,7 +115,7 @@ namespace UnityEngine
     }
 
     [Serializable]
-    public class Material
+    public class Material : Object
     {
         public Shader shader;
         public Color color;

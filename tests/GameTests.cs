@@ -92,6 +92,10 @@ public class GameTests
         Assert.Equal(new[] { 68f, 86, 104, 122, 140 }, rings.Select(r => r.transform.position.z));
         Assert.Equal((Color)rings[0].GetComponent<Hurdle>().availableColors[0], Player.rend.materials[0].color);
         Assert.True(Player.speed > 12);
+        // The ball's colour is set every frame; the trail's material from the frame before is released.
+        Material trail = Player.trailren.material;
+        Do("run 1");
+        Assert.True(trail == null);
     }
 
     [Fact]
