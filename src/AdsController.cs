@@ -22,7 +22,7 @@ public class AdsController : MonoBehaviour  {
 
     #endregion //end of cst values 
 
-	static public float distValuue;
+	static public float distValue;
     #region constValues
 
     public static bool bannerBottom = true;

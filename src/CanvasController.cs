@@ -101,23 +101,23 @@ public class CanvasController : MonoBehaviour {
         PlayerPrefs.SetString(PREF_CHOOSEN_CIRCLE, scale.ToString());
 
         // Exact float compares only match the literal scales 1.5, 0.75 and 1; any other scale
-        // leaves banner and distValuue unchanged.
+        // leaves banner and distValue unchanged.
         if (scale == 1.5f)
         {
             AdsController.bannerBottom = false;
-            AdsController.distValuue = 1.3f;
+            AdsController.distValue = 1.3f;
         }
 
         if (scale == .75f)
         {
             AdsController.bannerBottom = true;
-            AdsController.distValuue = 0.77f;
+            AdsController.distValue = 0.77f;
         }
 
         if (scale == 1f)
         {
             AdsController.bannerBottom = true;
-            AdsController.distValuue = 0.97f;
+            AdsController.distValue = 0.97f;
         }
 
 

@@ -41,9 +41,9 @@ public class Joystick : MonoBehaviour {
 
 	public void SetDistValue () {
 
-		// Copied once when enabled; later changes to AdsController.distValuue are not seen until
+		// Copied once when enabled; later changes to AdsController.distValue are not seen until
 		// it is enabled again.
-		distValue = AdsController.distValuue;
+		distValue = AdsController.distValue;
 
 	}
 
