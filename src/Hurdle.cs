@@ -35,7 +35,7 @@ public class Hurdle : MonoBehaviour {
 
 	private bool canrotate;
 
-	private float incrementar;
+	private float spinSpeed;
 
 
 	public List<HurdleTypes> typeofhurdles = new List<HurdleTypes>();
@@ -47,7 +47,7 @@ public class Hurdle : MonoBehaviour {
 
 	private bool hurdlegenerated;
 
-	private float rotationspeed = 1f;
+	private float angle = 1f;
 
 
 	void Start () {
@@ -62,7 +62,7 @@ public class Hurdle : MonoBehaviour {
 		canrotate = true;
 
 
-		incrementar = Random.Range(-50f,50f);
+		spinSpeed = Random.Range(-50f,50f);
 	}
 
 	/// <summary>
@@ -71,8 +71,8 @@ public class Hurdle : MonoBehaviour {
 	/// </summary>
 	void RandomiseColor()
 	{
-		rotationspeed = Random.Range(0,360);
-		transform.rotation = Quaternion.Euler(0,0, rotationspeed);
+		angle = Random.Range(0,360);
+		transform.rotation = Quaternion.Euler(0,0, angle);
 
 		for (int i = 0; i < typeofhurdles.Count; i++)  
 		{
@@ -122,8 +122,8 @@ public class Hurdle : MonoBehaviour {
 		if (canrotate) {
 			// Angle grows by a random rate between -50 and 50 degrees per second, so the direction
 			// and speed of spin differ per hurdle.
-			rotationspeed += incrementar * Time.deltaTime;
-			transform.rotation = Quaternion.Euler (0, 0, rotationspeed);
+			angle += spinSpeed * Time.deltaTime;
+			transform.rotation = Quaternion.Euler (0, 0, angle);
 		}
 
 
