@@ -20,7 +20,7 @@ public class GameShop : MonoBehaviour {
 
     public Sprite[]     globeSpr;
 
-    private List<GameObject> globeList = new List<GameObject>();
+    private List<GameObject> lockedGlobeList = new List<GameObject>();
 
     public List<GameObject> totalGlobeList  = new List<GameObject>();
 
@@ -34,7 +34,7 @@ public class GameShop : MonoBehaviour {
 
     public Text         starsScore;
 
-    private List<GameObject> bgList         = new List<GameObject>();
+    private List<GameObject> lockedBgList   = new List<GameObject>();
     public  List<GameObject> totalBgList    = new List<GameObject>();
 
     public  GameObject  tips;
@@ -42,12 +42,12 @@ public class GameShop : MonoBehaviour {
 
 
 
-    private bool isSelect;
+    private bool isGlobeTab;
 
     /// <summary>
     /// Star cost of one draw; LuckDraw only proceeds when starScore is at least this value.
     /// </summary>
-    private int luckDrawCount = 50;
+    private int luckDrawCost = 50;
 
 
 	void Start () {
@@ -60,8 +60,8 @@ public class GameShop : MonoBehaviour {
 
         BGInit();
 
-        // Opens on the globe tab, which sets isSelect true; LuckDraw and Tips read isSelect to
-        // pick which list they act on.
+        // Opens on the globe tab, which sets isGlobeTab true; LuckDraw and Tips read isGlobeTab
+        // to pick which list they act on.
         GlobeBtClick();
 
         tipsAnimator = tips.GetComponent<Animator>();
@@ -92,8 +92,8 @@ public class GameShop : MonoBehaviour {
 
   
     /// <summary>
-    /// Builds globeList as the still-locked items (pref value 0); only these are candidates for a
-    /// draw.
+    /// Builds lockedGlobeList as the still-locked items (pref value 0); only these are candidates
+    /// for a draw.
     /// </summary>
     public void GlobeInit()
     {
@@ -108,23 +108,23 @@ public class GameShop : MonoBehaviour {
             EventTriggerListener.Get(obj).onClick += GlobeClick;
 
             
-            bool isGlobe0;
+            bool isUnlocked;
             
             if(PlayerPrefs.GetInt("globeList" + i , 0) ==  0)
             {
-                isGlobe0 = false;
-                globeList.Add(totalGlobeList[i]);
+                isUnlocked = false;
+                lockedGlobeList.Add(totalGlobeList[i]);
             }
             else
             {
-                   isGlobe0 = true;
+                   isUnlocked = true;
             }
              
             
  
             obj.transform.Find("select").gameObject.SetActive(false);
 
-            obj.transform.Find("locking").gameObject.SetActive(!isGlobe0);
+            obj.transform.Find("locking").gameObject.SetActive(!isUnlocked);
 
             // The item's index is stored in its "value" text and parsed back later as the saved
             // mesh index and pref key suffix, so list order must match those indices.
@@ -152,20 +152,20 @@ public class GameShop : MonoBehaviour {
 
             EventTriggerListener.Get(obj).onClick += BgClick;
 
-            bool isBg0;
+            bool isUnlocked;
             if (PlayerPrefs.GetInt("bgList" + i, 0) == 0)
             {
-                isBg0 = false;
-                bgList.Add(obj);
+                isUnlocked = false;
+                lockedBgList.Add(obj);
             }
             else
             {
-                isBg0 = true;
+                isUnlocked = true;
             } 
 
             obj.transform.Find("select").gameObject.SetActive(false);
 
-            obj.transform.Find("locking").gameObject.SetActive(!isBg0);
+            obj.transform.Find("locking").gameObject.SetActive(!isUnlocked);
 
             obj.transform.Find("value").GetComponent<Text>().text = i + "";
          }
@@ -183,11 +183,11 @@ public class GameShop : MonoBehaviour {
 
         globeFill.SetActive(true);
         bgFill.SetActive(false);
-        isSelect = true;
+        isGlobeTab = true;
 
         // The draw button is hidden once every item on this tab is owned, since LuckDraw would do
         // nothing.
-        if (globeList.Count == 0)
+        if (lockedGlobeList.Count == 0)
         {
             extractBt.SetActive(false);
         }
@@ -207,9 +207,9 @@ public class GameShop : MonoBehaviour {
 
         globeFill.SetActive(false);
         bgFill.SetActive(true);
-        isSelect = false;
+        isGlobeTab = false;
 
-        if (bgList.Count == 0 )
+        if (lockedBgList.Count == 0 )
         {
             extractBt.SetActive(false);
         }
@@ -227,7 +227,7 @@ public class GameShop : MonoBehaviour {
         // selectable.
         if (!obj.transform.Find("locking").gameObject.activeSelf)
         {
-            remoGlobeList();
+            ClearGlobeSelection();
 
             obj.transform.Find("select").gameObject.SetActive(true);
 
@@ -247,7 +247,7 @@ public class GameShop : MonoBehaviour {
     {
         if (!obj.transform.Find("locking").gameObject.activeSelf)
         {
-            remoBgList();
+            ClearBgSelection();
 
             obj.transform.Find("select").gameObject.SetActive(true);
 
@@ -262,38 +262,38 @@ public class GameShop : MonoBehaviour {
 
     /// <summary>
     /// Draws one random locked item from the active tab, unlocks and selects it, then charges
-    /// luckDrawCount stars; e.g. 80 stars become 30.
+    /// luckDrawCost stars; e.g. 80 stars become 30.
     /// </summary>
     public void LuckDraw()
     {
-        if (GameManager.starScore >= luckDrawCount)
+        if (GameManager.starScore >= luckDrawCost)
         {
 
             int r;
 
-            if (isSelect)
+            if (isGlobeTab)
             {
-                if (globeList.Count > 0)
+                if (lockedGlobeList.Count > 0)
                 {
 
                     // Clears every highlight first so only the drawn item ends up selected.
-                    remoGlobeList();
+                    ClearGlobeSelection();
 
-                    r = UnityEngine.Random.Range(0, globeList.Count);
+                    r = UnityEngine.Random.Range(0, lockedGlobeList.Count);
 
                     // Writes the same "globeList"+index key GlobeInit reads, so the unlock
                     // persists across sessions.
-                    PlayerPrefs.SetInt("globeList" + globeList[r].transform.Find("value").GetComponent<Text>().text, 1);
+                    PlayerPrefs.SetInt("globeList" + lockedGlobeList[r].transform.Find("value").GetComponent<Text>().text, 1);
 
-                    globeList[r].transform.Find("select").gameObject.SetActive(true);
-                    globeList[r].transform.Find("locking").gameObject.SetActive(false);
+                    lockedGlobeList[r].transform.Find("select").gameObject.SetActive(true);
+                    lockedGlobeList[r].transform.Find("locking").gameObject.SetActive(false);
 
-                    GameManager.Instance.SetIntMesh(int.Parse(globeList[r].transform.Find("value").GetComponent<Text>().text));
+                    GameManager.Instance.SetIntMesh(int.Parse(lockedGlobeList[r].transform.Find("value").GetComponent<Text>().text));
 
                     // Removed from the candidates so it can never be drawn again this session.
-                    globeList.RemoveAt(r);
+                    lockedGlobeList.RemoveAt(r);
 
-                    if (globeList.Count == 0)
+                    if (lockedGlobeList.Count == 0)
                     {
                         extractBt.SetActive(false);
                     }
@@ -302,7 +302,7 @@ public class GameShop : MonoBehaviour {
 
                     // Stars are deducted only after a successful unlock; with no locked items left
                     // nothing is charged and no tip shows.
-                    GameManager.starScore = GameManager.starScore - luckDrawCount;
+                    GameManager.starScore = GameManager.starScore - luckDrawCost;
                     GameManager.Instance.SetIntStarScore();
 
                     Tips(true, "");
@@ -310,34 +310,34 @@ public class GameShop : MonoBehaviour {
             }
             else
             {
-                Debug.Log("bgList.Count   " + bgList.Count);
-                if (bgList.Count > 0)
+                Debug.Log("lockedBgList.Count   " + lockedBgList.Count);
+                if (lockedBgList.Count > 0)
                 {
 
-                    remoBgList();
+                    ClearBgSelection();
 
 
-                    r = UnityEngine.Random.Range(0, bgList.Count);
+                    r = UnityEngine.Random.Range(0, lockedBgList.Count);
 
 
-                    PlayerPrefs.SetInt("bgList" + bgList[r].transform.Find("value").GetComponent<Text>().text, 1);
+                    PlayerPrefs.SetInt("bgList" + lockedBgList[r].transform.Find("value").GetComponent<Text>().text, 1);
 
-                    bgList[r].transform.Find("select").gameObject.SetActive(true);
+                    lockedBgList[r].transform.Find("select").gameObject.SetActive(true);
 
-                    bgList[r].transform.Find("locking").gameObject.SetActive(false);
+                    lockedBgList[r].transform.Find("locking").gameObject.SetActive(false);
 
-                    GameManager.Instance.SetIntImageBg(int.Parse(bgList[r].transform.Find("value").GetComponent<Text>().text));
-
-
-                    bgList.RemoveAt(r);
+                    GameManager.Instance.SetIntImageBg(int.Parse(lockedBgList[r].transform.Find("value").GetComponent<Text>().text));
 
 
-                    if (bgList.Count == 0)
+                    lockedBgList.RemoveAt(r);
+
+
+                    if (lockedBgList.Count == 0)
                     {
                         extractBt.SetActive(false);
                     }
 
-                    GameManager.starScore = GameManager.starScore - luckDrawCount;
+                    GameManager.starScore = GameManager.starScore - luckDrawCost;
                     GameManager.Instance.SetIntStarScore();
 
                     Tips(true, "");
@@ -367,7 +367,7 @@ public class GameShop : MonoBehaviour {
         }
     }
 
-    private void remoGlobeList()
+    private void ClearGlobeSelection()
     {
         for (int i = 0; i < totalGlobeList.Count; i++)
         {
@@ -376,7 +376,7 @@ public class GameShop : MonoBehaviour {
     }
 
 
-    private void remoBgList()
+    private void ClearBgSelection()
     {
         for (int i = 0; i < totalBgList.Count; i++)
         {
@@ -403,7 +403,7 @@ public class GameShop : MonoBehaviour {
 
         tips.transform.Find("Rewarded").gameObject.SetActive(isRewarded);
 
-        if (isSelect)
+        if (isGlobeTab)
         {
             // Reads the current selection, so on a reward this is the just-drawn item because
             // LuckDraw sets it before calling Tips.
