@@ -100,9 +100,9 @@ public class HurdleManager : MonoBehaviour {
 	}
 	public void GenerateHurdle()
 	{
-		GameObject hurdledummy = Instantiate(Hurdle[Random.Range(0,Hurdle.Length)],new Vector3(0f,0f,zposition), Quaternion.identity) as GameObject;
+		GameObject hurdle = Instantiate(Hurdle[Random.Range(0,Hurdle.Length)],new Vector3(0f,0f,zposition), Quaternion.identity);
 
-		hurdlesGenerated.Add(hurdledummy); // add generated hurdle into hurdle list
+		hurdlesGenerated.Add(hurdle); // add generated hurdle into hurdle list
 
 		zposition = zposition + distancetoadd;
 
