@@ -13,7 +13,7 @@ public class Joystick : MonoBehaviour {
 	private float changeX;
 
 	private float speed = 100f ;
-	private float setPlayerRotationZ = 180;
+	private float baseRotationZ = 180;
 
 
 
@@ -107,7 +107,7 @@ public class Joystick : MonoBehaviour {
 
 		// Rotation is 180 degrees plus 100 degrees per world unit dragged; e.g. 0.5 units gives
 		// 230.
-		Player.transform.rotation = Quaternion.Euler (0, 0, setPlayerRotationZ + (changeX * speed));
+		Player.transform.rotation = Quaternion.Euler (0, 0, baseRotationZ + (changeX * speed));
 
 	}
 
