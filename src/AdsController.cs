@@ -96,8 +96,7 @@ public class AdsController : MonoBehaviour  {
         {
             Debug.Log("COUNTER IS SUPERIOR TO SEUIL! GONNA SHOW ADS NOw!");
             counter = 0;
-            int prob = Random.Range(0, 2);
-            if (prob == 0)
+            if (Random.Range(0, 2) == 0)
 	         return;
         }
        

@@ -29,7 +29,7 @@ public class CanvasController : MonoBehaviour {
     [SerializeField]
     private GameObject starsScore;
 
-    private GameObject ringo;
+    private GameObject ring;
 
     /// <summary>
     /// Pref key storing the chosen ring scale as text.
@@ -44,12 +44,10 @@ public class CanvasController : MonoBehaviour {
     {
         if (PlayerPrefs.HasKey(PREF_CHOOSEN_CIRCLE))
         {
-            float scale = float.Parse(PlayerPrefs.GetString(PREF_CHOOSEN_CIRCLE));
-            SpawnTheRightRing(scale);
+            SpawnTheRightRing(float.Parse(PlayerPrefs.GetString(PREF_CHOOSEN_CIRCLE)));
         }else
         {
-            float scale = 1;
-            SpawnTheRightRing(scale);
+            SpawnTheRightRing(1);
         }
 
         // Pause button and score heights in canvas units for the normal and lowered layouts.
@@ -66,7 +64,7 @@ public class CanvasController : MonoBehaviour {
         tapToStartTxt.SetActive(false);
         title.SetActive(false);
         tapToStartBtn.SetActive(false);
-        ringo.SetActive(true);
+        ring.SetActive(true);
 
         // A lowered layout applies only when the banner is not at the bottom, which only scale 1.5
         // sets.
@@ -94,10 +92,10 @@ public class CanvasController : MonoBehaviour {
             GameObject.Destroy(child.gameObject);
         }
 
-        ringo = Object.Instantiate(ringPrefab, ringSpawnPoint.transform);
-        ringo.transform.localScale = new Vector3(scale, scale, scale);
+        ring = Object.Instantiate(ringPrefab, ringSpawnPoint.transform);
+        ring.transform.localScale = new Vector3(scale, scale, scale);
 
-        ringo.SetActive(false);
+        ring.SetActive(false);
         PlayerPrefs.SetString(PREF_CHOOSEN_CIRCLE, scale.ToString());
 
         // Exact float compares only match the literal scales 1.5, 0.75 and 1; any other scale

@@ -137,8 +137,7 @@ public class PlayerScript : MonoBehaviour
 			{
 				// The increment is a per-second rate; at 0.17, speed rises about 1.7 over ten
 				// seconds.
-				float increment = NewIncrementationValue();
-				speed += increment* Time.deltaTime;
+				speed += NewIncrementationValue() * Time.deltaTime;
 			}
 
 			speedTxt.text = speed.ToString(); 
